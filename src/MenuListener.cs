@@ -1,0 +1,193 @@
+using UnityEngine;
+using System.Collections;
+using Firebase.Analytics;
+
+public class MenuListener : MonoBehaviour {
+
+	/// <summary>
+	/// Key names for PlayerPrefs and the Firebase user property; isSoundAvailable and
+	/// getJoystickState read the same names as literals.
+	/// </summary>
+	private const string sound = "sound";
+	
+	private const string joystick = "joystick";
+
+	public GameObject MenuPanel;
+	public GameObject LevelsPanel;
+
+	public GameObject AboutPanel;
+
+	public UnityEngine.UI.Text SoundButton;
+	
+	public UnityEngine.UI.Text JoystickButton;
+
+	public GoogleAnalyticsV3 googleAnalytics;
+
+	void Update() {
+		// Back key: About returns to the main menu, the level list returns to the main menu, and
+		// the main menu quits the app.
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+            if (AboutPanel.activeInHierarchy) {
+                MenuPanel.SetActive(true);
+                AboutPanel.SetActive(false);
+                return;
+            }
+
+			if (!GameState.sState.isLevelMainMenuOpened) {
+				Application.Quit();
+            } else {
+				openLevels(false);
+            }
+		}
+    }
+
+	void Start() {
+		// Shows whichever panel GameState records as open.
+		openLevels(GameState.sState.isLevelMainMenuOpened);
+
+		bool soundEnable = isSoundAvailable();
+		changeSoundText(soundEnable);
+		AudioListener.volume = soundEnable ? 1 : 0;
+
+		changeJoystickText(getJoystickState());
+    }
+	
+	public void onStart() {
+
+		Game game = Game.getGame ();
+		// On first launch the flag is saved off and level 1 starts at once; the level list is
+		// marked open so Start shows it next time this menu loads.
+		if (game.firstLaunch) {
+			game.firstLaunch = false;
+			game.save();
+			onLevelSelected(1);
+			GameState.sState.isLevelMainMenuOpened = true;
+		} else {		
+			openLevels (true);
+		}
+
+		googleAnalytics.LogEvent("menu", "click", "start", 0);
+	}
+
+	public void onLeaderboard() {
+		GameState.sState.getGooglePlayServices().ShowLeaderbord();
+		googleAnalytics.LogEvent("menu", "click", "leaderboard", 0);
+	}
+
+	public void onSettings() {
+		googleAnalytics.LogEvent("menu", "click", "settings", 0);
+	}
+	
+	public void onAbout() {
+		googleAnalytics.LogEvent("menu", "click", "about", 0);
+		MenuPanel.SetActive(false);
+        AboutPanel.SetActive(true);
+    }
+
+	public void onBack() {
+		MenuPanel.SetActive(true);
+		AboutPanel.SetActive(false);
+	}
+
+	public void onLevelSelected(int level) {
+		if (isLevelUnlocked(level)) {
+			
+			// currentLevel must be set before the scene load.
+			GameState.sState.currentLevel = level;
+			Application.LoadLevel(1);
+			
+			Debug.Log("Loaded level " + level);
+			// The level number is also sent as the event value.
+			googleAnalytics.LogEvent("menu", "click", "level_selected_" + level, level);
+		}
+	}
+
+	/// <summary>
+	/// Stored sound is 1 for on and 0 for off; a missing key counts as on.
+	/// </summary>
+	public void onSoundOnOff() {
+		if (isSoundAvailable()) {
+			changeSoundText(false);
+			AudioListener.volume = 0;
+			PlayerPrefs.SetInt(sound, 0);
+		} else {
+			changeSoundText(true);
+			AudioListener.volume = 1;
+			PlayerPrefs.SetInt(sound, 1);
+		}
+		PlayerPrefs.Save();
+	}
+
+	public void onJoystickOnOff() {
+		int state = getJoystickState();
+		// Cycles 1, 2, 1; a stored 0 becomes 1.
+		state = state + 1;
+		if (state > 2) {
+			state = 1;
+		}
+		PlayerPrefs.SetInt(joystick, state);
+		changeJoystickText(state);
+
+		PlayerPrefs.Save();
+	}
+
+	private void changeSoundText(bool on) {
+		if (on) {
+			SoundButton.text = Res.Loader.LoadText(Res.File.Text_SoundOn);
+        } else {
+			SoundButton.text = Res.Loader.LoadText(Res.File.Text_SoundOff);
+		}
+	}
+
+	private void changeJoystickText(int state) {
+		switch (state) {
+		// 0 and the default 1 both mean the left side.
+		case 0: case 1:
+			JoystickButton.text = Res.Loader.LoadText(Res.File.Text_JoystickLeft);
+			FirebaseAnalytics.SetUserProperty(joystick, "joystick_1");
+			break;
+			
+		case 2:
+			JoystickButton.text = Res.Loader.LoadText(Res.File.Text_JoystickRight);
+			FirebaseAnalytics.SetUserProperty(joystick, "joystick_2");
+			break;
+		}
+	}
+
+	private bool isSoundAvailable() {
+		int sound = PlayerPrefs.GetInt("sound", 1);
+		if (sound == 1) {
+			return true;
+		}
+
+		return false;
+	}
+
+	private int getJoystickState() {
+		int joystick = PlayerPrefs.GetInt("joystick", 1);
+		return joystick;
+    }
+
+	/// <summary>
+	/// true shows the level list and hides the main menu; false does the reverse.
+	/// </summary>
+	private void openLevels(bool isOpened) {
+		GameState.sState.isLevelMainMenuOpened = isOpened;
+		if (isOpened) {
+			googleAnalytics.LogScreen("main_menu");
+		} else {
+			googleAnalytics.LogScreen("levels_menu");
+		}
+		MenuPanel.SetActive(!isOpened);
+		LevelsPanel.SetActive(isOpened);
+	}
+
+	private bool isLevelUnlocked(int level) {
+		ArrayList levels = Game.getGame().levels;
+		
+		// An out-of-range level makes the ArrayList throw.
+		bool result = ((Level)levels[level - 1]).opened;
+		
+		return result;
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class WaveWithLastBonusAsteroid : Wave1_2 {
+    private bool bonusUsed = false;
+
+    /// <summary>
+    /// Places the spawn origin spawnRandomDelta beyond the camera's left and bottom edges.
+    /// </summary>
+    protected override void Start() {
+        startTimeGame = Time.time;
+        StartCoroutine(SpawnWaves());
+        SceneRect sceneRect = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<SceneRect>();
+        x = sceneRect.left - spawnRandomDelta;
+        z = sceneRect.bottom - spawnRandomDelta;
+    }
+
+    public override void KillEnemy() {
+        // When the last remaining enemy is killed, the bonus asteroid spawns once before the kill
+        // is counted, so the wave does not end yet.
+        if (GetEnemiesNumber() == 1 && !bonusUsed) {
+            bonusUsed = true;
+            GameObject clone = InstantiateEnemy(bonusAsteroid, GetSpawnPosition(), GetSpawnRotation());
+            Vector3 target = GetTargetPoint();
+            clone.transform.LookAt(target);
+        }
+
+        base.KillEnemy();
+    }
+}
