@@ -174,9 +174,9 @@ public class MenuListener : MonoBehaviour {
 	private void openLevels(bool isOpened) {
 		GameState.sState.isLevelMainMenuOpened = isOpened;
 		if (isOpened) {
-			googleAnalytics.LogScreen("main_menu");
-		} else {
 			googleAnalytics.LogScreen("levels_menu");
+		} else {
+			googleAnalytics.LogScreen("main_menu");
 		}
 		MenuPanel.SetActive(!isOpened);
 		LevelsPanel.SetActive(isOpened);

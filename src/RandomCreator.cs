@@ -53,10 +53,10 @@ public class RandomCreator : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Once spawning ends, if this creator is the only enemy left and sits in the wave's first
-        // slot, it counts itself dead so the wave can finish.
+        // Once spawning ends, if this creator is the only enemy left and the wave's first hazard is
+        // a creator of this kind, it counts itself dead so the wave can finish.
         if (inited && wave.GetEnemiesNumber() == 1 && 
-            wave.hazards[0].GetComponent<RandomCreator>() == this)
+            wave.hazards[0].GetComponent<RandomCreator>() != null)
         {
             wave.KillEnemy();
         }

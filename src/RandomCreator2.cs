@@ -56,7 +56,7 @@ public class RandomCreator2 : MonoBehaviour
     void Update()
     {
         if (inited && wave.GetEnemiesNumber() == 1 && 
-            wave.hazards[0].GetComponent<RandomCreator2>() == this)
+            wave.hazards[0].GetComponent<RandomCreator2>() != null)
         {
             wave.KillEnemy();
         }

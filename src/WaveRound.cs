@@ -14,8 +14,8 @@ public class WaveRound: Wave
 
         SceneRect sceneRect = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<SceneRect>();
         radius = sceneRect.right * 1.1f;
-        // Degrees from integer division are passed to Cos/Sin, which take radians.
-        angle = 360 / hazards.Length;
+        // Cos and Sin take radians.
+        angle = 360f / hazards.Length * Mathf.Deg2Rad;
         i = 1;
 
         if (bonusAsteroid != null)

@@ -42,7 +42,7 @@ public class Weapon : MonoBehaviour {
     }
 
     protected float getScale() {
-        // Indexed by lvl directly, so level 1 gives 0.8 and levels 5 and up give 1.0.
-        return lvl < scales.Length ? scales[lvl] : 1.0f;
+        // lvl is 1-based, so level 1 gives 0.7 and level 5 gives 1.4; levels past the table give 1.0.
+        return lvl - 1 < scales.Length ? scales[lvl - 1] : 1.0f;
     }
 }
