@@ -190,7 +190,7 @@ static class Scenes
         var hunter = Enemy("Hunter", 10, 30, pusher, null, 0);
         hunter.AddComponent<MoverToPlayer>().speed = 2;
         hunter.GetComponent<MoverToPlayer>().delay = 1;
-        var dart = Enemy("Dart", 5, 20, pusher, null, 0);
+        var dart = Enemy("Dart", 5, 20, pusher, ballGem.gameObject, 1);
         dart.AddComponent<MoverToPoint>().speed = 4;
         var drifter = Enemy("Drifter", 5, 20, pusher, null, 0);
         drifter.AddComponent<MoverToRandom>().speed = 3;
@@ -199,7 +199,7 @@ static class Scenes
         sine.speed = 3;
         sine.amplitude = 2;
         sine.frequency = 3;
-        var creator = Enemy("Creator", 20, 50, pusher, ballGem.gameObject, 1).AddComponent<RandomCreator>();
+        var creator = Enemy("Creator", 20, 50, pusher, null, 0).AddComponent<RandomCreator>();
         creator.hazards = new[] { small };
         creator.hazardCount = 3;
         creator.frequencyCreate = 0.5f;

@@ -97,6 +97,6 @@ static class HostProcess
     /// </summary>
     public static float[][] Positions(string show, string name)
     {
-        return Regex.Matches(show, "^" + Regex.Escape(name) + @" \[\w+\] (\(.*?\))", RegexOptions.Multiline).Select(m => Vector(m.Groups[1].Value)).ToArray();
+        return Regex.Matches(show, "^" + Regex.Escape(name) + @" \[\w+\] (\([^)]*\))$", RegexOptions.Multiline).Select(m => Vector(m.Groups[1].Value)).ToArray();
     }
 }

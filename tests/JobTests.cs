@@ -11,13 +11,15 @@ public class JobTests
 {
     /// <summary>
     /// Level 1 with the fire button (scheme 2): both waves cleared by shots, the bonus asteroid
-    /// too; the gems are left.
+    /// too, then the wait for the level's end. The commands in pick follow each small asteroid's
+    /// end.
     /// </summary>
-    const string PlayLevel1 = "click MainMenu onLevelSelected 1; frames 1; show Background; seconds 1.7; show; "
-        + "pointer FireButton down; seconds 1.5; pointer FireButton up; "
-        + "hit Shot(Clone) SmallAsteroid(Clone); frames 1; hit Shot(Clone) SmallAsteroid(Clone); frames 1; show; seconds 1; show; "
-        + "seconds 1.6; hit Shot(Clone) SmallAsteroid(Clone); frames 1; hit Shot(Clone) SmallAsteroid(Clone); frames 1; "
-        + "hit Shot(Clone) BonusAsteroid(Clone); frames 1; ";
+    static string PlayLevel1(string pick = "")
+    {
+        string kill = "hit Shot(Clone) SmallAsteroid(Clone); frames 1; " + pick;
+        return "click MainMenu onLevelSelected 1; frames 1; show Background; seconds 1.7; show; pointer FireButton down; seconds 1.5; pointer FireButton up; "
+            + kill + kill + "show; seconds 1; show; seconds 1.6; " + kill + kill + "hit Shot(Clone) BonusAsteroid(Clone); frames 1; seconds 1.1; ";
+    }
 
     [Fact]
     public void StartUpShowsTheMenuInTheCultureWithStoredSettingsAndKeepsTheGameState()
@@ -140,7 +142,7 @@ public class JobTests
     [Fact]
     public void Level1RunsItsWavesToTheEnd()
     {
-        string output = Run(NewData("joystick=2"), PlayLevel1 + "seconds 1.1; show; show LevelCompleteMenu");
+        string output = Run(NewData("joystick=2"), PlayLevel1() + "show; show LevelCompleteMenu");
         string[] shows = output.Split("time ");
         Assert.Contains("material = Nebula", output);
         Assert.Equal(2, Positions(shows[1], "SmallAsteroid(Clone)").Length);
@@ -261,5 +263,206 @@ public class JobTests
         Assert.Contains("move = True", players[2]);
         Assert.Contains("right = True", players[3]);
         Assert.Contains("move = False", players[3]);
+    }
+
+    [Fact]
+    public void WeaponsFireAtTheirRateWithDamageAndScaleAndAreUpgradedAndSwapped()
+    {
+        string data = NewData("joystick=2");
+        Save(data, 9);
+        string fireTwice = "pointer FireButton down; frames 20; pointer FireButton up; frames 3; ";
+        string output = Run(data, "click MainMenu onLevelSelected 2; frames 2; seconds 1.1; " + fireTwice + "show; show Shot(Clone); "
+            + "hit Shot(Clone) Asteroid(Clone); frames 1; hit Shot(Clone) Asteroid(Clone); frames 1; hit BlueGem(Clone) Player; seconds 0.3; "
+            + "pointer FireButton down; frames 3; pointer FireButton up; frames 3; show; show Shot(Clone); "
+            + "hit Shot(Clone) BonusAsteroid(Clone); frames 1; hit GoldGem(Clone) Player; seconds 0.3; pointer FireButton down; frames 3; pointer FireButton up; frames 3; show; "
+            + "click Menu onMainMenu; frames 1; click MainMenu onLevelSelected 3; frames 2; seconds 1.1; " + fireTwice
+            + "hit Shot(Clone) Dart(Clone); frames 1; hit BallGem(Clone) Player; seconds 0.3; pointer FireButton down; frames 3; pointer FireButton up; frames 3; show; show Ball(Clone)");
+        string[] shows = output.Split("time ");
+        Assert.Equal(2, Positions(shows[1], "Shot(Clone)").Length);
+        Assert.Equal("5", Field(shows[1], "damage"));
+        Assert.Equal("(0.70, 0.70, 0.70)", Field(shows[1], "localScale"));
+        Assert.Equal("2", Text(shows[2], "WeaponLabel"));
+        Assert.Equal("25", Text(shows[2], "ScoreText"));
+        Assert.DoesNotContain("BlueGem(Clone)", shows[2]);
+        Assert.Equal("8", Field(shows[2], "damage"));
+        Assert.Equal("(0.80, 0.80, 0.80)", Field(shows[2], "localScale"));
+        Assert.Contains("\nTripleLazer(Clone) ", shows[3]);
+        Assert.DoesNotContain("\nSimpleLazer ", shows[3]);
+        Assert.Equal(3, Positions(shows[3], "Shot(Clone)").Length);
+        Assert.Contains("\nBallLazer(Clone) ", shows[4]);
+        Assert.Equal(2, Positions(shows[4], "Ball(Clone)").Length);
+        Assert.Equal("10", Field(shows[4], "damage"));
+    }
+
+    [Fact]
+    public void AsteroidsLoseHpSplitDropGemsScoreAndHurtThePlayer()
+    {
+        string data = NewData("joystick=2");
+        Save(data, 9);
+        string output = Run(data, "click MainMenu onLevelSelected 2; frames 2; pointer FireButton down; seconds 1.2; pointer FireButton up; frames 3; "
+            + "hit Shot(Clone) Asteroid(Clone); frames 1; show Asteroid(Clone); hit Shot(Clone) Asteroid(Clone); frames 1; show; "
+            + "hit SmallAsteroid(Clone) Player; frames 1; hit SmallAsteroid(Clone) Player; frames 1; show; seconds 0.3; hit SmallAsteroid(Clone) Player; frames 1; show; "
+            + "click Menu onMainMenu; frames 1; click MainMenu onLevelSelected 3; frames 2; seconds 1.1; pointer FireButton down; frames 3; pointer FireButton up; frames 3; "
+            + "hit Shot(Clone) Dart(Clone); frames 1; hit BallGem(Clone) Player; seconds 0.3; pointer FireButton down; frames 3; pointer FireButton up; seconds 0.5; "
+            + "hit Ball(Clone) Drifter(Clone); frames 1; show");
+        string[] shows = output.Split("time ");
+        Assert.Equal("5", Field(output, "hpValue"));
+        float[] asteroid = Vector(Field(output, "localPosition"));
+        Assert.All(Positions(shows[1], "SmallAsteroid(Clone)"), p => Assert.InRange(Math.Abs(p[0] - asteroid[0]) + Math.Abs(p[2] - asteroid[2]), 0, 0.2));
+        Assert.Equal(2, Positions(shows[1], "SmallAsteroid(Clone)").Length);
+        Assert.Single(Positions(shows[1], "BlueGem(Clone)"));
+        Assert.Equal("20", Text(shows[1], "ScoreText"));
+        Assert.Contains("HpSlider [Untagged] (0.00, 0.00, 0.00) value 80\n", shows[2]);
+        Assert.Contains("HpSlider [Untagged] (0.00, 0.00, 0.00) value 60\n", shows[3]);
+        Assert.Equal("50", Text(shows[4], "ScoreText"));
+        Assert.Single(Positions(shows[4], "Ball(Clone)"));
+    }
+
+    [Fact]
+    public void GemsHealUpToTheStartHpAndScoreAndGo()
+    {
+        string output = Run(NewData("joystick=2"), "click MainMenu onStart; frames 2; seconds 1.1; hit SmallAsteroid(Clone) Player; pointer FireButton down; frames 3; pointer FireButton up; frames 3; "
+            + "hit Shot(Clone) SmallAsteroid(Clone); frames 1; show; hit RedGem(Clone) Player; frames 1; show");
+        string[] shows = output.Split("time ");
+        Assert.Contains("HpSlider [Untagged] (0.00, 0.00, 0.00) value 80\n", shows[1]);
+        Assert.Equal("10", Text(shows[1], "ScoreText"));
+        Assert.Contains("HpSlider [Untagged] (0.00, 0.00, 0.00) value 100\n", shows[2]);
+        Assert.Equal("15", Text(shows[2], "ScoreText"));
+        Assert.DoesNotContain("RedGem(Clone)", shows[2]);
+    }
+
+    [Fact]
+    public void WhatLeavesTheFieldWrapsAndTheIndicatorFollowsAlongTheEdge()
+    {
+        string output = Run(NewData(), "click MainMenu onStart; frames 2; pointer MoveButton down; seconds 1; pointer MoveButton up; frames 3; show Player; "
+            + "leave Player Boundary; show Player; leave Indicator Boundary; frames 2; show; hit Indicator Boundary; frames 1; show; show Background");
+        float[] before = Vector(Field(Section(output, "Player ["), "localPosition")), after = Vector(Field(output.Split("\nPlayer [Player]")[2], "localPosition"));
+        Assert.InRange(before[2], 2, 5);
+        Assert.Equal(new[] { 1, 0, 1 - before[2] }, after);
+        string[] shows = output.Split("time ");
+        Assert.Equal(new[] { 1, 5, -4.5f }, Positions(shows[1], "PlayerIndicator(Clone)")[0]);
+        Assert.Empty(Positions(shows[2], "PlayerIndicator(Clone)"));
+        Assert.Equal("(17.78, 1.00, 10.00)", Field(output, "localScale"));
+    }
+
+    [Fact]
+    public void LevelEndGivesStarsByTheKillRatioOpensTheNextLevelAndSavesTheBest()
+    {
+        string data = NewData("joystick=2");
+        Save(data, 1);
+        string output = Run(data, PlayLevel1("hit RedGem(Clone) Player; frames 1; ") + "show; click LevelCompleteMenu OnMainMenu; frames 1; click MainMenu onStart; frames 1; show");
+        string[] shows = output.Split("time ");
+        Assert.Equal("110", Text(shows[4], "ScoreText"));
+        Assert.Contains("LevelCompletedText [Untagged] (0.00, 0.00, 0.00) text \"Level completed\"\nLeaderboardIcon [Untagged] (0.00, 0.00, 0.00)\n"
+            + "Star [Untagged] (0.00, 0.00, 0.00) color RGBA(1.00, 1.00, 1.00, 1.00)\nStar [Untagged] (0.00, 0.00, 0.00) color RGBA(1.00, 1.00, 1.00, 1.00)\n"
+            + "Star [Untagged] (0.00, 0.00, 0.00) color RGBA(1.00, 1.00, 1.00, 0.25)\n", shows[4]);
+        Assert.Contains("text \"Level 1\"\nStar [Untagged] (0.00, 0.00, 0.00) color RGBA(1.00, 1.00, 1.00, 1.00)\nStar [Untagged] (0.00, 0.00, 0.00) color RGBA(1.00, 1.00, 1.00, 1.00)\n"
+            + "Star [Untagged] (0.00, 0.00, 0.00) color RGBA(1.00, 1.00, 1.00, 0.25)\nLevel2 [Untagged] (0.00, 0.00, 0.00) text \"Level 2\"\nStar", shows[5]);
+        Assert.Contains("text \"Level 3\"\nLock", shows[5]);
+        Assert.Contains("Firebase user property completed_levels=1", output);
+        string total = Last(output, "^ReportScore (\\d+)$");
+        Assert.InRange(int.Parse(total), 110 + 300, 7776);
+        output = Run(data, "click MainMenu onLeaderboard; click MainMenu onStart; frames 1; show");
+        Assert.Contains("PlayGames leaderboard LEADERBOARD_ID_PLACEHOLDER: " + total, output);
+        Assert.Contains("text \"Level 2\"\nStar", output);
+    }
+
+    [Fact]
+    public void ALethalHitEndsTheGameWithItsMenu()
+    {
+        string hit = "hit SmallAsteroid(Clone) Player; seconds 0.3; ";
+        string output = Run(NewData(), "click MainMenu onStart; frames 2; seconds 1.6; " + hit + hit + hit + hit + hit + "show; seconds 2; show; "
+            + "click GameOverMenu OnLeaderboards; click GameOverMenu OnAchievements; click GameOverMenu OnShare; click GameOverMenu OnNewGame; frames 2; show; "
+            + "click GameOverMenu OnMainMenu; frames 2; show");
+        string[] shows = output.Split("time ");
+        Assert.Equal("Game over", Text(shows[1], "GameOverText"));
+        Assert.DoesNotContain("\nPlayer ", shows[1]);
+        Assert.Contains("Firebase event game_over time_of_game_sec=", output);
+        Assert.Contains("GoogleAnalytics event game game_event game_over 1", output);
+        Assert.DoesNotContain("GameOverText", shows[2]);
+        Assert.Equal("Restart", Text(shows[2], "NewGameButton"));
+        Assert.Equal("Main menu", Text(shows[2], "MainMenuButton"));
+        Assert.Contains("PlayGames leaderboard", output);
+        Assert.Contains("PlayGames achievements", output);
+        Assert.Contains("GoogleAnalytics event menu click share 0", output);
+        Assert.Contains("\nPlayer ", shows[3]);
+        Assert.DoesNotContain("GameOverPanel", shows[3]);
+        Assert.Contains("\nMainMenu ", shows[4]);
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndTheMenuResumesRestartsLeavesOrExits()
+    {
+        string output = Run(NewData(), "click MainMenu onStart; frames 2; key Escape; frames 1; show; seconds 1; show; key Escape; frames 1; show; pause on; frames 1; show; "
+            + "click Menu onContinue; frames 1; show; click Menu onRestart; frames 2; click Menu onMainMenu; frames 2; show; click MainMenu onLevelSelected 1; frames 2; click Menu onExit; show");
+        string[] shows = output.Split("time ");
+        Assert.Equal(7, shows.Length);
+        Assert.Contains("timeScale 0", shows[1]);
+        Assert.Contains("\nPausePanel ", shows[1]);
+        Assert.Equal("Continue", Text(shows[1], "ContinueButton"));
+        Assert.Equal(shows[1].Substring(0, 10), shows[2].Substring(0, 10));
+        Assert.Contains("timeScale 1", shows[3]);
+        Assert.DoesNotContain("\nPausePanel ", shows[3]);
+        Assert.Contains("\nPausePanel ", shows[4]);
+        Assert.DoesNotContain("\nPausePanel ", shows[5]);
+        Assert.Contains("\nMainMenu ", shows[6]);
+        Assert.Equal(2, output.Split("level_started_1").Length - 2);
+        Assert.Contains("GoogleAnalytics event game game_event level_interrupted_1 0", output);
+        Assert.Contains("Firebase event level_interrupted level=1", output);
+        Assert.Contains("Menu.exit", output);
+    }
+
+    [Fact]
+    public void PlayGamesSignsInAutomaticallyThreeTimesAndTheIconsFollow()
+    {
+        string output = Run(NewData("joystick=2"), PlayLevel1() + "show");
+        Assert.Contains("PlayGames signed in", output);
+        Assert.Contains("\nLeaderboardIcon ", output.Split("time ")[4]);
+        output = Run(NewData("joystick=2 GPS=3"), PlayLevel1() + "show; click LevelCompleteMenu OnGoogleLogin; frames 1; show; click LevelCompleteMenu OnLeaderboards");
+        string[] shows = output.Split("time ");
+        Assert.Contains("\nGoogleLoginIcon ", shows[4]);
+        Assert.DoesNotContain("\nLeaderboardIcon ", shows[4]);
+        Assert.Equal(2, output.Split("PlayGames signed in").Length);
+        Assert.True(output.IndexOf("PlayGames signed in") > output.IndexOf("BaseMenu.open"));
+        Assert.Contains("\nLeaderboardIcon ", shows[5]);
+        Assert.DoesNotContain("\nGoogleLoginIcon ", shows[5]);
+        Assert.Contains("PlayGames leaderboard LEADERBOARD_ID_PLACEHOLDER: no score", output);
+    }
+
+    [Fact]
+    public void AnalyticsGetEveryEventWithItsNamesAndValues()
+    {
+        string output = Run(NewData(), "click MainMenu onLeaderboard; click MainMenu onSettings; click MainMenu onAbout; click MainMenu onBack; click MainMenu onJoystickOnOff; "
+            + PlayLevel1() + "click LevelCompleteMenu OnShare; click LevelCompleteMenu OnMainMenu; frames 1; click MainMenu onLevelSelected 2; frames 2; click Menu onMainMenu; frames 1");
+        foreach (string line in new[] { "GoogleAnalytics dispatch", "GoogleAnalytics session start", "GoogleAnalytics screen main_menu", "GoogleAnalytics event menu click leaderboard 0",
+            "GoogleAnalytics event menu click settings 0", "GoogleAnalytics event menu click about 0", "Firebase user property joystick=joystick_2",
+            "GoogleAnalytics event menu click level_selected_1 1", "GoogleAnalytics event game user_settings control_joystick_2 1", "GoogleAnalytics event game game_event level_started_1 1",
+            "Firebase event level_started level=1", "GoogleAnalytics event game game_event level_complited_1 1", "Firebase event level_complited level=1",
+            "Firebase event game_win time_of_game_sec=", "Firebase user property completed_levels=1", "GoogleAnalytics event menu click share 0",
+            "GoogleAnalytics event game game_event level_interrupted_2 0", "Firebase event level_interrupted level=2" })
+            Assert.Contains(line, output);
+    }
+
+    [Fact]
+    public void FontFollowsTheDensityAndTheStartButtonPulsesEvenWhilePaused()
+    {
+        string output = Run(NewData("joystick=2"), "show StartButton; frames 20; show StartButton; " + PlayLevel1() + "key Escape; frames 2; show; show StartButton; frames 20; show StartButton", "--density", "1.5");
+        Assert.Equal("21", Field(output, "fontSize"));
+        string[] scales = output.Split("\nStartButton [Untagged] (0.00, 0.00, 0.00) rotation").Skip(1).Select(part => Field(Section(part, " "), "localScale")).ToArray();
+        Assert.Equal(4, scales.Length);
+        Assert.NotEqual(scales[0], scales[1]);
+        Assert.Contains("timeScale 0", output.Split("time ").Last());
+        Assert.NotEqual(scales[2], scales[3]);
+        Assert.Equal("14", Field(Run(NewData(), "show StartButton", "--platform", "WindowsEditor"), "fontSize"));
+    }
+
+    [Fact]
+    public void InvincibleModeHoldsHpAndArmsTheWeapon()
+    {
+        string hit = "hit SmallAsteroid(Clone) Player; seconds 0.3; ";
+        string output = Run(NewData(), "click MainMenu onStart; frames 2; seconds 1.6; " + hit + hit + hit + hit + hit + hit + "show; show SimpleLazer", "--invincible");
+        Assert.Contains("HpSlider [Untagged] (0.00, 0.00, 0.00) value 100\n", output);
+        Assert.Equal("1000", Field(output, "damage"));
+        Assert.Equal("0.1", Field(output, "fireRate"));
     }
 }
