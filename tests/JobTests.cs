@@ -77,7 +77,7 @@ public class JobTests
         Assert.Contains("\nLevel1(Clone) ", output);
         output = Run(data, "click MainMenu onStart; frames 1; show");
         Assert.DoesNotContain("Loaded level", output);
-        Assert.Contains("GoogleAnalytics screen levels_menu", output);
+        Assert.Equal("levels_menu", Last(output, "^GoogleAnalytics screen (.*)$"));
         Assert.Contains("\nLevelsPanel ", output);
         Assert.DoesNotContain("\nMenuPanel ", output);
     }
