@@ -1,6 +1,5 @@
 /// <summary>
-/// The player's field bounds as set in the Inspector; nothing reads them, since
-/// ContactWithBoundary wraps the ship instead.
+/// Set on PlayerController in the Inspector; nothing reads a member of it.
 /// </summary>
 [System.Serializable]
 public class Done_Boundary

@@ -17,11 +17,7 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public float drag;
 
-        public Quaternion rotation
-        {
-            get { return transform.rotation; }
-            set { transform.rotation = value; }
-        }
+        public Quaternion rotation { get { return transform.rotation; } }
 
         /// <summary>
         /// A continuous force over one physics step.
@@ -75,8 +71,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material(string name) { this.name = name; }
-
-        public override string ToString() { return name; }
     }
 
     public class Renderer : Component

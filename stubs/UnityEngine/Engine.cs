@@ -218,7 +218,7 @@ namespace UnityEngine
         {
             for (Type type = from.GetType(); type != typeof(Object); type = type.BaseType)
                 foreach (FieldInfo field in type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if ((field.Attributes & FieldAttributes.NotSerialized) == 0 && (field.IsPublic || type.Assembly == typeof(Object).Assembly))
+                    if (!field.IsDefined(typeof(NonSerializedAttribute), false) && (field.IsPublic || type.Assembly == typeof(Object).Assembly))
                         field.SetValue(to, Remap(field.GetValue(from), map));
         }
 

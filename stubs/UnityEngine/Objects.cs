@@ -87,7 +87,7 @@ namespace UnityEngine
         /// </summary>
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             var component = (Component)Activator.CreateInstance(type);
             component.owner = this;
@@ -185,7 +185,7 @@ namespace UnityEngine
     {
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
+        public Vector3 localScale = new Vector3(1, 1, 1);
 
         [NonSerialized] private Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -210,7 +210,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform root { get { return parent == null ? this : parent.root; } }
+        internal Transform root { get { return parent == null ? this : parent.root; } }
 
         public Vector3 position
         {
