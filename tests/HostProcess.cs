@@ -14,9 +14,20 @@ using Xunit;
 /// </summary>
 static class HostProcess
 {
+    static readonly string root = Path.Combine(Path.GetTempPath(), "asteroids-tests-" + Environment.ProcessId);
+
+    static HostProcess()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (sender, args) =>
+        {
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
+        };
+    }
+
     public static string NewData(string prefs = null)
     {
-        string data = Path.Combine(Path.GetTempPath(), "asteroids-" + Guid.NewGuid().ToString("N"));
+        string data = Path.Combine(root, Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(data);
         if (prefs != null)
             File.WriteAllText(Path.Combine(data, "playerprefs.txt"), prefs.Replace(" ", "\n"));
