@@ -73,7 +73,7 @@ public class GooglePlayServices : MonoBehaviour
         if (Social.localUser.authenticated)
             Social.ShowAchievementsUI();
         else
-            Authenticate(false, (bool success) =>
+            Authenticate(true, (bool success) =>
             {
                 if (success)
                 {

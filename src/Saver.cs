@@ -58,6 +58,7 @@ class Saver
                 // Any load failure returns null, so getGame then creates and saves a new game over
                 // this file.
                 Debug.Log("Failed to LoadLevels.");
+                game = null;
             }
             finally
             {

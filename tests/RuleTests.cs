@@ -93,6 +93,8 @@ public class RuleTests
         Assert.True(((Level)old.levels[0]).opened);
         Saver.SaveLevels(new Game { levels = new ArrayList(9), version = Game.currentVersion });
         Assert.Null(Saver.LoadGame().scores);
+        Saver.SaveLevels(new Game { version = 1 });
+        Assert.Null(Saver.LoadGame());
         File.Delete(Saver.path);
         Assert.Null(Saver.LoadGame());
     }
@@ -108,6 +110,12 @@ public class RuleTests
         Assert.Equal(3, PlayerPrefs.GetInt("GPS", 0));
         services.Authenticate(true, success => answers++);
         Assert.Equal(4, answers);
+        // A new platform: the user is signed out and the automatic tries are used up.
+        GooglePlayGames.PlayGamesPlatform.InitializeInstance(null);
+        GooglePlayGames.PlayGamesPlatform.Activate();
+        services.ShowAchievements();
+        Assert.True(Social.localUser.authenticated);
+        Assert.Equal(3, PlayerPrefs.GetInt("GPS", 0));
     }
 
     [Fact]
