@@ -192,10 +192,10 @@ public class JobTests
             + "hit Shot(Clone) SmallAsteroid(Clone); frames 1; hit Shot(Clone) SmallAsteroid(Clone); frames 1; hit Shot(Clone) SmallAsteroid(Clone); frames 2; show; seconds 1.1; show; seconds 2.2; show");
         string[] fields = output.Split("\n    ");
         float[] velocity = Vector(fields.First(f => f.StartsWith("velocity")).Substring(11));
-        Assert.Equal(2, Math.Sqrt(velocity[0] * velocity[0] + velocity[2] * velocity[2]), 2);
+        Assert.Equal(2, Math.Sqrt(velocity[0] * velocity[0] + velocity[2] * velocity[2]), 0.01);
         Assert.Equal(0.1f, Vector(fields.First(f => f.StartsWith("angularVelocity")).Substring(18))[1], 2);
         float[] pushed = Vector(fields.Where(f => f.StartsWith("velocity")).ElementAt(1).Substring(11));
-        Assert.Equal(-1.5f * velocity[0], pushed[0], 1);
+        Assert.Equal(-1.5f * velocity[0], pushed[0], 0.02);
         string[] shows = output.Split("time ");
         Assert.DoesNotContain("Pusher(Clone)", shows[1]);
         Assert.InRange(Positions(shows[3], "Hunter(Clone)")[0][2] - Positions(shows[2], "Hunter(Clone)")[0][2], 1.9, 2.1);
