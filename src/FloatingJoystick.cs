@@ -87,15 +87,14 @@ public class FloatingJoystick : MonoBehaviour {
 
 	protected virtual void Update () {
 		
-		// Touches are ignored while time is stopped, as BaseMenu does with a pause, so the
-		// joystick stays still under pause panels.
-		if (Time.timeScale <= Mathf.Epsilon)
-		{
-			return;
-		}
-		
 		foreach (Touch touch in Input.touches)
 		{
+			// Touches are ignored while time is stopped, as BaseMenu does with a pause, so the
+			// joystick stays still under pause panels; a finger that lifts is still let go.
+			if (Time.timeScale <= Mathf.Epsilon && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
+			{
+				continue;
+			}
 			switch(touch.phase)
 			{
 			case TouchPhase.Began:

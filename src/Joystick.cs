@@ -47,13 +47,13 @@ public class Joystick : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (Time.timeScale <= Mathf.Epsilon)
-		{
-			return;
-		}
-
         foreach (Touch touch in Input.touches)
 		{
+			// While time is stopped only a lifting finger is taken, so it is let go.
+			if (Time.timeScale <= Mathf.Epsilon && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
+			{
+				continue;
+			}
 			switch(touch.phase)
 			{
 			case TouchPhase.Began:

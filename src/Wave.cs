@@ -17,6 +17,7 @@ public class Wave : MonoBehaviour
 
     protected float startTimeGame;
     protected int waveNumber;
+    protected int numberSpawned;
 
     private int numberEnemy = 0;
 	private WavesController wavesController;
@@ -51,6 +52,7 @@ public class Wave : MonoBehaviour
             GameObject hazard = InstantiateEnemy(GetHazard(i),
 			    GetSpawnPosition(),
                 GetSpawnRotation()) as GameObject;
+            numberSpawned++;
 
             var targetPoint = GetTargetPoint();
             hazard.transform.LookAt(targetPoint);
@@ -106,9 +108,10 @@ public class Wave : MonoBehaviour
     {
         numberEnemy--;
 
-        // The wave ends only when the count reaches 0 after the intro delay and while the player
-        // is alive.
+        // The wave ends only when the count reaches 0 after the intro delay, once every hazard has
+        // spawned, and while the player is alive.
         if (numberEnemy == 0 && 
+            numberSpawned == hazardCount &&
             Time.time - startTimeGame > startWait &&
             IsPlayLive())
         {

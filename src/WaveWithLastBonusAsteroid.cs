@@ -15,9 +15,9 @@ public class WaveWithLastBonusAsteroid : Wave1_2 {
     }
 
     public override void KillEnemy() {
-        // When the last remaining enemy is killed, the bonus asteroid spawns once before the kill
-        // is counted, so the wave does not end yet.
-        if (GetEnemiesNumber() == 1 && !bonusUsed) {
+        // When the last remaining enemy is killed after every hazard has spawned, the bonus asteroid,
+        // if set, spawns once before the kill is counted, so the wave does not end yet.
+        if (GetEnemiesNumber() == 1 && numberSpawned == hazardCount && !bonusUsed && bonusAsteroid != null) {
             bonusUsed = true;
             GameObject clone = InstantiateEnemy(bonusAsteroid, GetSpawnPosition(), GetSpawnRotation());
             Vector3 target = GetTargetPoint();

@@ -152,6 +152,15 @@ public class JobTests
         Assert.Contains("BonusAsteroid", output);
         Assert.Contains("\nLevelCompletePanel ", shows[4]);
         Assert.Equal("True", Field(output, "opened"));
+        // The first asteroid of each wave is shot before the second spawns.
+        output = Run(NewData("joystick=2"), "click MainMenu onStart; frames 2; pointer FireButton down; seconds 1.1; pointer FireButton up; hit Shot(Clone) SmallAsteroid(Clone); frames 1; seconds 0.6; show; "
+            + "hit Shot(Clone) SmallAsteroid(Clone); frames 1; show; seconds 2.1; hit Shot(Clone) SmallAsteroid(Clone); frames 1; show");
+        shows = output.Split("time ");
+        Assert.DoesNotContain("WaveText", shows[1]);
+        Assert.Single(Positions(shows[1], "SmallAsteroid(Clone)"));
+        Assert.Equal("Completed", Text(shows[2], "WaveText"));
+        Assert.Contains("\nWaveWithLastBonusAsteroid(Clone) ", shows[3]);
+        Assert.DoesNotContain("BonusAsteroid(Clone) [Enemy]", shows[3]);
     }
 
     [Fact]
@@ -244,6 +253,10 @@ public class JobTests
         Assert.Contains("fire = False", players[2]);
         Assert.Contains("Knob [Untagged] (200.00, 200.00, 0.00)", output.Split("Knob [")[2].Insert(0, "Knob ["));
         Assert.Contains("move = True", Run(NewData("joystick=2"), touch).Split("\nPlayer [Player] ")[1]);
+        output = Run(NewData(), "click MainMenu onStart; frames 2; touch 2 Began 200 200; frames 1; touch 2 Moved 300 200; frames 1; key Escape; frames 1; touch 2 Ended 300 200; frames 1; "
+            + "click Menu onContinue; frames 1; show Knob; show Player");
+        Assert.Contains("Knob [Untagged] (200.00, 200.00, 0.00)", output);
+        Assert.Contains("fire = False", output);
         output = Run(NewData(), "click MainMenu onStart; frames 2; axis 1 0; frames 2; show Player; axis 0 0; frames 2; show Player", "--platform", "WindowsEditor");
         players = output.Split("\nPlayer [Player] ");
         Assert.Contains("fire = True", players[1]);
@@ -263,6 +276,8 @@ public class JobTests
         Assert.Contains("move = True", players[2]);
         Assert.Contains("right = True", players[3]);
         Assert.Contains("move = False", players[3]);
+        output = Run(NewData(), "click MainMenu onStart; frames 2; touch 3 Began 1500 300; frames 1; key Escape; frames 1; touch 3 Ended 1500 300; frames 1; click Menu onContinue; frames 1; show Player");
+        Assert.Contains("fire = False", output);
     }
 
     [Fact]

@@ -157,6 +157,15 @@ public class RuleTests
     }
 
     [Fact]
+    public void TheLastKillOfAWaveWithoutItsBonusAsteroidIsCounted()
+    {
+        var wave = new GameObject("wave").AddComponent<WaveWithLastBonusAsteroid>();
+        wave.InstantiateEnemy(new GameObject("enemy"), Vector3.zero, Quaternion.identity);
+        wave.KillEnemy();
+        Assert.Equal(0, wave.GetEnemiesNumber());
+    }
+
+    [Fact]
     public void LeavingTheFieldComesBackOnTheFarSideThroughTheEdgeItCrossed()
     {
         var camera = new GameObject("camera");
