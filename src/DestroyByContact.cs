@@ -67,7 +67,7 @@ public class DestroyByContact : MonoBehaviour, ScoreItem
                     gameController.playerHp = 0;
                     Instantiate(playerExplosion, otherGameObject.transform.position, otherGameObject.transform.rotation);
                     gameController.GameOver();
-                    Destroy(otherGameObject.gameObject);
+                    Destroy(otherGameObject);
                 }
                 else
                 {

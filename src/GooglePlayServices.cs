@@ -86,7 +86,7 @@ public class GooglePlayServices : MonoBehaviour
     {
         Debug.Log("ReportScore " + score);
         if (Social.localUser.authenticated)
-            Social.ReportScore((long)score, leaderBoard, (bool posted) =>
+            Social.ReportScore(score, leaderBoard, (bool posted) =>
         {
         });
         else
@@ -94,7 +94,7 @@ public class GooglePlayServices : MonoBehaviour
             {
                 if (success)
                 {
-                    Social.ReportScore((long)score, leaderBoard, (bool posted) =>
+                    Social.ReportScore(score, leaderBoard, (bool posted) =>
                     {
                     });
                 }

@@ -18,11 +18,11 @@ public class LevelsHolder : MonoBehaviour {
 
         if (id < length)
         {
-            return Instantiate(levels[id], Vector3.zero, Quaternion.identity) as GameObject;
+            return Instantiate(levels[id], Vector3.zero, Quaternion.identity);
         }
         else
         {
-            return Instantiate(levels[length - 1], Vector3.zero, Quaternion.identity) as GameObject;
+            return Instantiate(levels[length - 1], Vector3.zero, Quaternion.identity);
         }
     }
 }

@@ -32,7 +32,7 @@ public class RandomCreator : MonoBehaviour
             var startAngle = angle * (i + 1) * Random.Range(0.7f, 0.95f);
             GameObject hazard = wave.InstantiateEnemy(hazards[i % hazards.Length],
               transform.position,
-              Quaternion.Euler(0, startAngle, 0)) as GameObject;
+              Quaternion.Euler(0, startAngle, 0));
 
             Mover mover = hazard.GetComponent<Mover>();
             if (mover != null)

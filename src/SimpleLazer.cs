@@ -9,7 +9,7 @@ public class SimpleLazer : Weapon {
     /// </summary>
     protected override void Shot() {
         GameObject clone;
-        clone = Instantiate(shot, shotSpawn.position, shotSpawn.rotation) as GameObject;
+        clone = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
         clone.GetComponent<Damager>().damage = damage;
         float scale = getScale();
         // Multiplies the prefab's own scale, so a level factor of 1.2 makes it 20% larger.

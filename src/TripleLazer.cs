@@ -8,7 +8,7 @@ public class TripleLazer : Weapon {
         // Fires one shot per spawn point, so the shot count follows the length of shotsSpawn.
         foreach (Transform shotSpawn in shotsSpawn) {
             GameObject clone;
-            clone = Instantiate(shot, shotSpawn.position, shotSpawn.rotation) as GameObject;
+            clone = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
             clone.GetComponent<Damager>().damage = damage;
             float scale = getScale();
             clone.transform.localScale = new Vector3(clone.transform.localScale.x * scale, clone.transform.localScale.y * scale, clone.transform.localScale.z * scale);

@@ -51,7 +51,7 @@ public class Wave : MonoBehaviour
 		{
             GameObject hazard = InstantiateEnemy(GetHazard(i),
 			    GetSpawnPosition(),
-                GetSpawnRotation()) as GameObject;
+                GetSpawnRotation());
             numberSpawned++;
 
             var targetPoint = GetTargetPoint();
