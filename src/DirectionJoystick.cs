@@ -12,7 +12,6 @@ public class DirectionJoystick : Joystick {
 	
 
 	protected override void onJoystickChanged(Vector2 newPosition) {
-		float oldMagnitude = newPosition.magnitude;
 		newPosition.Normalize();
 		// Angle in degrees around Z from the unit direction; a zero vector stays zero and Atan2(0,
 		// 0) gives 0.

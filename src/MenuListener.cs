@@ -5,8 +5,7 @@ using Firebase.Analytics;
 public class MenuListener : MonoBehaviour {
 
 	/// <summary>
-	/// Key names for PlayerPrefs and the Firebase user property; isSoundAvailable and
-	/// getJoystickState read the same names as literals.
+	/// Key names for PlayerPrefs and the Firebase user property.
 	/// </summary>
 	private const string sound = "sound";
 	
@@ -155,8 +154,7 @@ public class MenuListener : MonoBehaviour {
 	}
 
 	private bool isSoundAvailable() {
-		int sound = PlayerPrefs.GetInt("sound", 1);
-		if (sound == 1) {
+		if (PlayerPrefs.GetInt(sound, 1) == 1) {
 			return true;
 		}
 
@@ -164,8 +162,7 @@ public class MenuListener : MonoBehaviour {
 	}
 
 	private int getJoystickState() {
-		int joystick = PlayerPrefs.GetInt("joystick", 1);
-		return joystick;
+		return PlayerPrefs.GetInt(joystick, 1);
     }
 
 	/// <summary>
@@ -186,8 +183,6 @@ public class MenuListener : MonoBehaviour {
 		ArrayList levels = Game.getGame().levels;
 		
 		// An out-of-range level makes the ArrayList throw.
-		bool result = ((Level)levels[level - 1]).opened;
-		
-		return result;
+		return ((Level)levels[level - 1]).opened;
 	}
 }

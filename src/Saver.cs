@@ -53,7 +53,7 @@ class Saver
                     }
                 }
             }
-            catch (System.Exception exc)
+            catch (System.Exception)
             {
                 // Any load failure returns null, so getGame then creates and saves a new game over
                 // this file.
