@@ -32,8 +32,8 @@ public class ContactWithBoundary : MonoBehaviour
                   deltaX = Mathf.Abs(OtherX) - Mathf.Abs(SceneRect.right),
                   deltaZ = Mathf.Abs(OtherZ) - Mathf.Abs(SceneRect.top);
 
-            bool devResult = deltaX > deltaZ;
-            if (devResult)
+            bool leftOrRightEdge = deltaX > deltaZ;
+            if (leftOrRightEdge)
             {
                 OtherX *= -1;
                 // Leaving past a corner flips both axes, so the object comes back through the
@@ -118,8 +118,8 @@ public class ContactWithBoundary : MonoBehaviour
                     deltaZ = Mathf.Abs(objectIndicatorPosition.z) - Mathf.Abs(SceneRect.top);
 
             // The same dominant-axis test as the wrap decides which edge the marker sits on.
-            bool devResult = deltaX > deltaZ;
-            if (devResult)
+            bool leftOrRightEdge = deltaX > deltaZ;
+            if (leftOrRightEdge)
             {
                 if (objectIndicatorPosition.x > 0)
                 {

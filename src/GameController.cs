@@ -182,9 +182,9 @@ public class GameController :  MonoBehaviour, ScoreCalculator.Listener {
 
         // Final score adds 3 points per remaining HP and a time bonus of 20000 / seconds. Example:
         // score 500, HP 40, 100 s gives 500 + 120 + 200 = 820.
-        var l_Score = (long)(score + playerHp * 3.0f + 20000.0f / timeOfGame);
+        var levelScore = (long)(score + playerHp * 3.0f + 20000.0f / timeOfGame);
         // This runs even when index is out of range; the index is passed on unchecked.
-        Game.getGame().setNewScoreForLevel(index, (int) l_Score);
+        Game.getGame().setNewScoreForLevel(index, (int) levelScore);
 
 		googleAnalytics.LogEvent("game", "game_event", "level_complited_" + currentLevel, currentLevel);
         FirebaseAnalytics.LogEvent("level_complited", "level", currentLevel);

@@ -13,10 +13,10 @@ public class GetGoldGem : GetItemByContact
         Weapon destroyedPart = other.GetComponentInChildren<Weapon>();
         // The transform is read before Destroy, which takes effect at the end of the frame, so its
         // values are still valid here.
-        Transform position = destroyedPart.gameObject.transform;
+        Transform partTransform = destroyedPart.gameObject.transform;
         Destroy(destroyedPart.gameObject);
-        GameObject big = Instantiate(bonusWeapon, position.position, position.rotation);
+        GameObject newWeapon = Instantiate(bonusWeapon, partTransform.position, partTransform.rotation);
         // Parenting to the player makes the new weapon follow the ship.
-        big.transform.parent = other.transform;
+        newWeapon.transform.parent = other.transform;
     }
 }

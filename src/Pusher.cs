@@ -14,9 +14,9 @@ public class Pusher : MonoBehaviour
         if (other.tag == "Enemy")
         {
             var enemyObject = other.gameObject;
-            Rigidbody anyOneRigidbody = enemyObject.GetComponent<Rigidbody>();            
-            anyOneRigidbody.velocity = anyOneRigidbody.velocity * - speed;
-            anyOneRigidbody.angularVelocity = anyOneRigidbody.angularVelocity * speed;
+            Rigidbody enemyRigidbody = enemyObject.GetComponent<Rigidbody>();            
+            enemyRigidbody.velocity = enemyRigidbody.velocity * - speed;
+            enemyRigidbody.angularVelocity = enemyRigidbody.angularVelocity * speed;
 
             // The lifetime timer starts on the first hit only; later hits do not extend it.
             if(startTime == 0)
@@ -30,8 +30,8 @@ public class Pusher : MonoBehaviour
     {
         if(startTime > 0)
         {
-            var timeNow = Time.time - startTime;
-            if (timeNow >= waitTime)
+            var timePassed = Time.time - startTime;
+            if (timePassed >= waitTime)
             {
                 Destroy(gameObject);
 

@@ -18,12 +18,12 @@ class Saver
     /**
      * Сохранение игры.
      */
-    public static void SaveLevels(Game levels)
+    public static void SaveLevels(Game game)
     {
         var bf = new BinaryFormatter();
         // File.Create replaces any previous save.
         FileStream file = File.Create(path);
-        bf.Serialize(file, levels);
+        bf.Serialize(file, game);
         file.Close();
     }
 
