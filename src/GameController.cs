@@ -55,7 +55,7 @@ public class GameController :  MonoBehaviour, ScoreCalculator.Listener {
         // PlayerPrefs "joystick" defaults to 1; any stored value above 1 selects the
         // joystick-that-moves scheme, the same test PlayerController uses.
         var isJoystickWithMove = PlayerPrefs.GetInt("joystick", 1) > 1;
-		googleAnalytics.LogEvent("game", "user_settings", isJoystickWithMove ? "control_joystick_2" : "control_joystick_1", currentLevel);
+		googleAnalytics.LogEvent(Constants.CATEGORY_GAME, Constants.EVENT_SETTINGS, isJoystickWithMove ? Constants.CONTROL_JOYSTICK_2 : Constants.CONTROL_JOYSTICK_1, currentLevel);
 
         startGameTime = Time.time;
     }
@@ -130,8 +130,8 @@ public class GameController :  MonoBehaviour, ScoreCalculator.Listener {
 
     public void OnLevelStarted()
     {
-		googleAnalytics.LogEvent("game", "game_event", "level_started_" + currentLevel, currentLevel);
-        FirebaseAnalytics.LogEvent("level_started", "level", currentLevel);
+		googleAnalytics.LogEvent(Constants.CATEGORY_GAME, Constants.EVENT_GAME, Constants.LEVEL_STARTED + currentLevel, currentLevel);
+        FirebaseAnalytics.LogEvent(Constants.FirebaseConstants.E_LEVEL_STARTED, Constants.FirebaseConstants.P_LEVEL, currentLevel);
     }
 
     /// <summary>
@@ -186,10 +186,10 @@ public class GameController :  MonoBehaviour, ScoreCalculator.Listener {
         // This runs even when index is out of range; the index is passed on unchecked.
         Game.getGame().setNewScoreForLevel(index, (int) levelScore);
 
-		googleAnalytics.LogEvent("game", "game_event", "level_complited_" + currentLevel, currentLevel);
-        FirebaseAnalytics.LogEvent("level_complited", "level", currentLevel);
+		googleAnalytics.LogEvent(Constants.CATEGORY_GAME, Constants.EVENT_GAME, Constants.LEVEL_COMPLETED + currentLevel, currentLevel);
+        FirebaseAnalytics.LogEvent(Constants.FirebaseConstants.E_LEVEL_COMPLETED, Constants.FirebaseConstants.P_LEVEL, currentLevel);
 
-        FirebaseAnalytics.LogEvent("game_win", "time_of_game_sec", (int)timeOfGame);
+        FirebaseAnalytics.LogEvent(Constants.FirebaseConstants.E_GAME_WIN, Constants.FirebaseConstants.P_TIME_GAME_S, (int)timeOfGame);
 
         int maxCompletedLevelNumber = PlayerPrefs.GetInt("max_completed_level", 0);
         // max_completed_level only grows, so the user property reflects the furthest level ever
@@ -200,7 +200,7 @@ public class GameController :  MonoBehaviour, ScoreCalculator.Listener {
             PlayerPrefs.SetInt("max_completed_level", maxCompletedLevelNumber);
             PlayerPrefs.Save();
 
-            FirebaseAnalytics.SetUserProperty("completed_levels", maxCompletedLevelNumber.ToString());
+            FirebaseAnalytics.SetUserProperty(Constants.FirebaseConstants.PR_COMPLETED_LEVELS, maxCompletedLevelNumber.ToString());
         }
 
         GooglePlayServices gps = GameState.sState.getGooglePlayServices();
@@ -224,9 +224,9 @@ public class GameController :  MonoBehaviour, ScoreCalculator.Listener {
         gameOver = true;
 
         var timeGame = Time.time - startGameTime;
-        googleAnalytics.LogEvent("game", "game_event", "game_over", currentLevel);
+        googleAnalytics.LogEvent(Constants.CATEGORY_GAME, Constants.EVENT_GAME, Constants.GAME_OVER, currentLevel);
 
-        FirebaseAnalytics.LogEvent("game_over", "time_of_game_sec", (int) timeGame);
+        FirebaseAnalytics.LogEvent(Constants.FirebaseConstants.E_GAME_OVER, Constants.FirebaseConstants.P_TIME_GAME_S, (int) timeGame);
 
         yield return new WaitForSeconds(gameOverWait);
 

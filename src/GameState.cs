@@ -45,6 +45,6 @@ public class GameState : MonoBehaviour {
     }
 
 	public void OnShare() {
-		googleAnalytics.LogEvent("menu", "click", "share", 0);
+		googleAnalytics.LogEvent(Constants.CATEGORY_MENU, Constants.EVENT_CLICK, Constants.SHARE, 0);
     }
 }

@@ -11,8 +11,8 @@ public class Menu : BaseMenu
 		// Time.timeScale persists across scene loads, so it is reset to 1 before leaving.
 		Time.timeScale = 1f;
         // The quit level is logged to both analytics services before the scene changes.
-        googleAnalytics.LogEvent("game", "game_event", "level_interrupted_" + GameState.sState.currentLevel, 0);
-        Firebase.Analytics.FirebaseAnalytics.LogEvent("level_interrupted", "level", GameState.sState.currentLevel);
+        googleAnalytics.LogEvent(Constants.CATEGORY_GAME, Constants.EVENT_GAME, Constants.LEVEL_INTERRUPTED + GameState.sState.currentLevel, 0);
+        Firebase.Analytics.FirebaseAnalytics.LogEvent(Constants.FirebaseConstants.E_LEVEL_INTERRUPTED, Constants.FirebaseConstants.P_LEVEL, GameState.sState.currentLevel);
         Application.LoadLevel(0);
 	}
 

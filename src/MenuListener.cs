@@ -65,20 +65,20 @@ public class MenuListener : MonoBehaviour {
 			openLevels (true);
 		}
 
-		googleAnalytics.LogEvent("menu", "click", "start", 0);
+		googleAnalytics.LogEvent(Constants.CATEGORY_MENU, Constants.EVENT_CLICK, Constants.START, 0);
 	}
 
 	public void onLeaderboard() {
 		GameState.sState.getGooglePlayServices().ShowLeaderbord();
-		googleAnalytics.LogEvent("menu", "click", "leaderboard", 0);
+		googleAnalytics.LogEvent(Constants.CATEGORY_MENU, Constants.EVENT_CLICK, Constants.LEADERBOARD, 0);
 	}
 
 	public void onSettings() {
-		googleAnalytics.LogEvent("menu", "click", "settings", 0);
+		googleAnalytics.LogEvent(Constants.CATEGORY_MENU, Constants.EVENT_CLICK, Constants.SETTINGS, 0);
 	}
 	
 	public void onAbout() {
-		googleAnalytics.LogEvent("menu", "click", "about", 0);
+		googleAnalytics.LogEvent(Constants.CATEGORY_MENU, Constants.EVENT_CLICK, Constants.ABOUT, 0);
 		MenuPanel.SetActive(false);
         AboutPanel.SetActive(true);
     }
@@ -97,7 +97,7 @@ public class MenuListener : MonoBehaviour {
 			
 			Debug.Log("Loaded level " + level);
 			// The level number is also sent as the event value.
-			googleAnalytics.LogEvent("menu", "click", "level_selected_" + level, level);
+			googleAnalytics.LogEvent(Constants.CATEGORY_MENU, Constants.EVENT_CLICK, Constants.LEVEL_SELECTED + level, level);
 		}
 	}
 
@@ -143,12 +143,12 @@ public class MenuListener : MonoBehaviour {
 		// 0 and the default 1 both mean the left side.
 		case 0: case 1:
 			JoystickButton.text = Res.Loader.LoadText(Res.File.Text_JoystickLeft);
-			FirebaseAnalytics.SetUserProperty(joystick, "joystick_1");
+			FirebaseAnalytics.SetUserProperty(joystick, Constants.FirebaseConstants.PR_JOYSTICK_1);
 			break;
 			
 		case 2:
 			JoystickButton.text = Res.Loader.LoadText(Res.File.Text_JoystickRight);
-			FirebaseAnalytics.SetUserProperty(joystick, "joystick_2");
+			FirebaseAnalytics.SetUserProperty(joystick, Constants.FirebaseConstants.PR_JOYSTICK_2);
 			break;
 		}
 	}
@@ -171,9 +171,9 @@ public class MenuListener : MonoBehaviour {
 	private void openLevels(bool isOpened) {
 		GameState.sState.isLevelMainMenuOpened = isOpened;
 		if (isOpened) {
-			googleAnalytics.LogScreen("levels_menu");
+			googleAnalytics.LogScreen(Constants.LEVELS_MENU);
 		} else {
-			googleAnalytics.LogScreen("main_menu");
+			googleAnalytics.LogScreen(Constants.MAIN_MENU);
 		}
 		MenuPanel.SetActive(!isOpened);
 		LevelsPanel.SetActive(isOpened);
